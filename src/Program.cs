@@ -23,7 +23,7 @@ namespace MakeStarter
                     watcher.Path = Path.Combine(current, args[0]);
                     // Only Changed is handled, so creating, deleting or renaming a file alone does
                     // not end the wait.
-                    watcher.Changed += new FileSystemEventHandler(Watcher);
+                    watcher.Changed += new FileSystemEventHandler(OnChanged);
 
                     watcher.IncludeSubdirectories = true;
                     watcher.EnableRaisingEvents = true;
@@ -42,7 +42,7 @@ namespace MakeStarter
             }
         }
 
-        private static void Watcher(object sender, FileSystemEventArgs e)
+        private static void OnChanged(object sender, FileSystemEventArgs e)
         {
             quit = true;
         }
